@@ -22,7 +22,7 @@ namespace GTA
 
         public int Interval { get; set; }
 
-        public SettingsFile Settings { get; private set; }
+        public SettingsFile Settings { get; }
 
         public Player Player { get; } = new Player();
 
