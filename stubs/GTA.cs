@@ -1,5 +1,6 @@
-// Stand-in for the game's .NET script hook: only what src/Drugs.cs calls, with the game state kept
-// in plain static fields, and one call each for a host to hand a script a key press and a tick.
+// Stand-in for the game's .NET script hook: only what src/Drugs.cs calls, with the game and world
+// state kept in static properties and the player's with each script, and one call each for a host
+// to hand a script a key press and a tick.
 using System;
 using System.Collections.Generic;
 using System.IO;
