@@ -55,7 +55,7 @@ namespace Drugs
                 effect = false;
                 Game.CurrentCamera.DrunkEffectIntensity = 0f;
                 World.GravityEnabled = true;
-                Game.MadDrivers = true;
+                Game.MadDrivers = false;
                 Player.NeverGetsTired = false;
                 Player.IgnoredByEveryone = false;
                 laugh.Stop();

@@ -40,7 +40,7 @@ namespace Drugs.Tests
             Assert.Equal("Drugs OFF", Game.LastDisplayedText);
             Assert.Equal(0f, Game.CurrentCamera.DrunkEffectIntensity);
             Assert.True(World.GravityEnabled);
-            Assert.True(Game.MadDrivers);
+            Assert.False(Game.MadDrivers);
             Assert.False(drugs.Player.NeverGetsTired);
             Assert.False(drugs.Player.IgnoredByEveryone);
             Assert.Equal(1f, Game.TimeScale);
