@@ -40,9 +40,7 @@ namespace Drugs
         {
             // A new Random per call is seeded from the clock, so calls close together can return
             // the same value.
-            System.Random rnd = new System.Random();
-            int wynik = rnd.Next(min, max);
-            return wynik;
+            return new System.Random().Next(min, max);
         }
 
         void DrugsON_OFF()
@@ -112,11 +110,11 @@ namespace Drugs
                     }
                     if (maleje == true)
                     {
-                        pijany = (pijany - 0.1f);
+                        pijany = pijany - 0.1f;
                     }
                     else
                     {
-                        pijany = (pijany + 0.1f);
+                        pijany = pijany + 0.1f;
                     }
 
                     if (pijany < 0f)
